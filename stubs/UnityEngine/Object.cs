@@ -34,9 +34,9 @@ namespace UnityEngine
         {
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
             GameObject clone = Copy(Root(original).gameObject, null, copies);
-            foreach (KeyValuePair<Object, Object> pair in copies)
+            foreach (KeyValuePair<Object, Object> pair in copies.Where(p => p.Key is Component && !(p.Key is Transform)))
             {
-                for (Type type = pair.Key.GetType(); pair.Key is Component && !(pair.Key is Transform) && type != typeof(Component); type = type.BaseType)
+                for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
                 {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
