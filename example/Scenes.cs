@@ -38,7 +38,7 @@ public static class Scenes
         ParticleSystem superNova = SuperNova();
 
         GameObject player = new GameObject("Player") { tag = "Player" };
-        Rigidbody2D playerBody = player.AddComponent<Rigidbody2D>();
+        player.AddComponent<Rigidbody2D>();
         player.AddComponent<CircleCollider2D>();
         GameObject model = Child("Model", player, 2);
         model.AddComponent<Light>();
@@ -53,7 +53,7 @@ public static class Scenes
         GameObject mainCamera = Child("Main Camera", player);
         mainCamera.tag = "MainCamera";
         mainCamera.AddComponent<Camera>().orthographicSize = 10;
-        mainCamera.AddComponent<CameraController>().player = playerBody;
+        mainCamera.AddComponent<CameraController>();
 
         GameObject moon = Child("Moon", player);
         moon.tag = "Satellite";

@@ -15,9 +15,9 @@ public class CameraController : MonoBehaviour
     void Start()
     {
         thisCamera = GetComponent<Camera>();
-        initialSize = thisCamera.orthographicSize + player.mass*.1f;
         // The tracked player body is taken from the camera's parent.
         player = thisCamera.transform.parent.GetComponent<Rigidbody2D>();
+        initialSize = thisCamera.orthographicSize + player.mass*.1f;
     }
 
     // Update is called once per frame

@@ -32,6 +32,7 @@ public class Energy : MonoBehaviour
             energy = 0;
             player.GetComponent<Growth>().GoSuperNova();
             GameObject.Find("ButtonHandler").GetComponent<GameOverHandler>().GameOver((int)Mathf.Round(UIController.points));
+            enabled = false;
         }
     }
 }

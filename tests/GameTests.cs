@@ -152,6 +152,9 @@ public class GameTests
         Engine.Frame();
         Assert.True(player.GetComponent<Growth>().superNova);
         Assert.Equal(124, PlayerPrefs.GetInt("Score1"));
+        Body(false, 5, 0, 0.5f, new Vector2(0, 3));
+        Frames(2);
+        Assert.Equal(1, player.GetComponent<addToOrbit>().orbits);
         Frames(30);
         Assert.False(player);
     }
