@@ -77,10 +77,6 @@ public class addToOrbit : MonoBehaviour
     bool IsRightAngle(Collider2D body)
     {
         Vector2 directionToOrbitor = body.gameObject.transform.position - transform.position;
-        float directionSpeed = directionToOrbitor.magnitude;
-
-        Vector3 otherVelocity = otherRb2d.velocity;
-        float velocitySpeed = otherVelocity.magnitude;
 
         float degToOrbit = Vector2.SignedAngle(directionToOrbitor, otherRb2d.velocity);
         // Accepts angles strictly between 87 and 93 degrees, or between -93 and -87. For example,
