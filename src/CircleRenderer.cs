@@ -56,7 +56,7 @@ public class CircleRenderer : MonoBehaviour
             {
                 // t runs as i / segments, so with 36 segments each point is 10 degrees further
                 // around the ellipse, offset by the player's position.
-                Vector2 position2D = ellipse.Evaluate((float)i / (float)segments)
+                Vector2 position2D = ellipse.Evaluate((float)i / segments)
                     + (Vector2)GameObject.FindGameObjectWithTag("Player").transform.position;
 
                 positions[i] = new Vector3(position2D.x, position2D.y, 0);
